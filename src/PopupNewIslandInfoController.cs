@@ -1,20 +1,15 @@
 using System;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Assets._Scripts.Data;
 using Assets._Scripts.Popup;
-using Assets._Scripts.SceneChange;
-using Assets._Scripts.Tools;
-using DG.Tweening;
 using UnityEngine.UI;
-using Random = UnityEngine.Random;
 
 public class PopupNewIslandInfoController : MonoBehaviour {
 
     public Action ButtonGotItPressedAction;
 
     private PopupController _popupController;
-    private UserData _userData;
+    private AbstractUserData _userData;
 
     private void Awake() {
         // FindObjectOfType runs once here, so the pop-up manager must already be in the scene when
@@ -23,10 +18,10 @@ public class PopupNewIslandInfoController : MonoBehaviour {
     }
 
     public void ButtonGotitPressedListener() {
-        // The callback passed here has an empty body.
         _popupController.HidePopup (PopupHidedWithButtonPlayPressedAction);
     }
 
     private void PopupHidedWithButtonPlayPressedAction() {
+        if (ButtonGotItPressedAction != null) ButtonGotItPressedAction();
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using ArabicSupport;
 using Assets._Scripts.Data;
 using Assets._Scripts.Util;
 using UnityEngine;
@@ -50,7 +49,7 @@ namespace Assets._Scripts.Store
 
                 if (AndroidInAppPurchaseManager.Client.Inventory.IsProductPurchased(RemoveAdsId))
                 {
-                    FindObjectOfType<UserData>().NoAdsBought = true;
+                    FindObjectOfType<AbstractUserData>().NoAdsBought = true;
                 }
                 if (AndroidInAppPurchaseManager.Client.Inventory.IsProductPurchased(LevelKeyId))
                 {
@@ -68,7 +67,7 @@ namespace Assets._Scripts.Store
                 case LevelKeyId:
                     var product = AndroidInAppPurchaseManager.Client.Inventory.GetProductDetails(billingResult.Purchase.SKU);
                     _analyticsController.PurchaseSuccessEvent(product.PriceCurrencyCode, (int)(product.PriceAmountMicros / 10000), "key",
-                        "key_" + (FindObjectOfType<UserData>().GetPackLastUnlockLevelId() + 1),
+                        "key_" + (FindObjectOfType<AbstractUserData>().GetPackLastUnlockLevelId() + 1),
                         "intro",
                         billingResult.Purchase.Token, billingResult.Purchase.Signature);
                     break;
@@ -97,7 +96,7 @@ namespace Assets._Scripts.Store
             switch (billingResult.Purchase.SKU)
             {
                 case RemoveAdsId:
-                    FindObjectOfType<UserData>().NoAdsBought = true;
+                    FindObjectOfType<AbstractUserData>().NoAdsBought = true;
                     _analyticsController.PurchaseSuccessEvent(product.PriceCurrencyCode, (int)(product.PriceAmountMicros / 10000), "general", "removeads", "settings",
                         billingResult.Purchase.Token, billingResult.Purchase.Signature);
                     break;
