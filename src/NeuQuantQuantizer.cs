@@ -29,9 +29,9 @@ public class NeuQuantQuantizer : IQuantizer {
         UnityEngine.Color[] libColors = new UnityEngine.Color[palette.Length / 3];
         for (int i = 0; i < libColors.Length; i++) {
             // Channels are read back in the same b, g, r order they were packed in.
-            float b = palette[i * 3 + 0] / 256f;
-            float g = palette[i * 3 + 1] / 256f;
-            float r = palette[i * 3 + 2] / 256f;
+            float b = palette[i * 3 + 0] / 255f;
+            float g = palette[i * 3 + 1] / 255f;
+            float r = palette[i * 3 + 2] / 255f;
             libColors[i] = new UnityEngine.Color(r, g, b);
         }
         Palette = libColors;

@@ -30,7 +30,7 @@ namespace Assets._Scripts.Util
         {
             get
             {
-                return _memoryStream != null ? _memoryStream.GetBuffer() : new byte[0];
+                return _memoryStream != null ? _memoryStream.ToArray() : new byte[0];
             }
         }
         private void Start()
@@ -111,7 +111,7 @@ namespace Assets._Scripts.Util
             {
                 if (rt != null)
                 {
-                    Destroy(rt);
+                    RenderTexture.ReleaseTemporary(rt);
                 }
             }
             _snapshots.Clear();
