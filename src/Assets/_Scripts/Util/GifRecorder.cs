@@ -75,7 +75,7 @@ namespace Assets._Scripts.Util
         public void StartRecording()
         {
             _lastSnapshot = Time.time;
-            _started = true && _isMetal;
+            _started = _isMetal;
             Debug.Log("StartRecording=================================== : " + _started);
         }
 
