@@ -57,8 +57,7 @@ namespace Assets._Scripts.Data
             // ElementAtOrDefault gives null both for an index past the end and for a null entry.
             if (_packProgressionList.ElementAtOrDefault(packId) == null)
             {
-                var packDataBase = new PackProgression(packId, levelCount, lastUnlockLevelId);
-                _packProgressionList.Insert(packId, packDataBase);
+                _packProgressionList.Insert(packId, new PackProgression(packId, levelCount, lastUnlockLevelId));
             }
 
             // Runs for both new and existing packs, then makes this pack current, so later calls
@@ -77,8 +76,7 @@ namespace Assets._Scripts.Data
         /// </summary>
         public override int GetLastPlayedLevelNumber() 
         {
-            var num = GetLastPlayedLevelId();
-            return ++num;
+            return GetLastPlayedLevelId() + 1;
         }
 
         public override int GetLastPlayedLevelId(int packId)
